@@ -19,16 +19,14 @@ public class TextureFlip : MonoBehaviour
 	virtual public void Update ()
 	{
 	
-		// && binds tighter than ||, so A alone always wins, and the arrow-key checks only matter
-		// for LeftArrow.
-		if (Input.GetKey(KeyCode.A) ||Input.GetKey(KeyCode.LeftArrow) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.RightArrow))
+		if ((Input.GetKey(KeyCode.A) ||Input.GetKey(KeyCode.LeftArrow)) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.RightArrow))
 		{
 			Vector3 scale = transform.localScale;
 			scale.x = x;
 			transform.localScale = scale;
 		}    
         
-        else if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow) && !Input.GetKey(KeyCode.A) && !Input.GetKey(KeyCode.LeftArrow))
+        else if ((Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow)) && !Input.GetKey(KeyCode.A) && !Input.GetKey(KeyCode.LeftArrow))
 		{
 			Vector3 scale = transform.localScale;
 			// Negating the stored scale mirrors the sprite to face right; the start scale faces
