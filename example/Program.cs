@@ -1,6 +1,5 @@
-// The start: plays the host's part. It builds one level as a scene would, then runs frames, holding
-// keys, moving the player as its controller would and reporting the triggers it touches, and prints
-// what the scripts did at each point of the walk.
+// The start: plays the host's part. It builds one level as a scene would, runs frames through every
+// job, and prints what the scripts did at each point.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,9 +8,9 @@ public static class Program
 {
 	static HashSet<GameObject> inside = new HashSet<GameObject> ();
 
-	static GameObject Make (float x, float y, float z, bool inScene = true)
+	static GameObject Make (float x, float y, float z)
 	{
-		GameObject gameObject = new GameObject (inScene);
+		GameObject gameObject = new GameObject ();
 		gameObject.transform.position = new Vector3 (x, y, z);
 		return gameObject;
 	}
@@ -68,7 +67,7 @@ public static class Program
 	public static void Main ()
 	{
 		GameObject spawnPoint = Make (0, 1, 0);
-		GameObject prefab = Make (0, 0, 0, false);
+		GameObject prefab = new GameObject (false);
 		prefab.tag = "Player";
 		prefab.AddComponent<Collider> ();
 		prefab.AddComponent<Renderer> ();

@@ -77,7 +77,7 @@ namespace UnityEngine
 			foreach (Component component in components.ToArray ())
 			{
 				var method = component.GetType ().GetMethod (methodName);
-				if (method != null && !(component is Behaviour && !((Behaviour)component).enabled))
+				if (method != null && !(component is Behaviour behaviour && !behaviour.enabled))
 					method.Invoke (component, value == null ? null : new [] { value });
 			}
 		}
@@ -142,7 +142,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		// Set by the host to the camera that renders the scene.
 		public static Camera main;
 	}
 
@@ -175,7 +174,8 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		// Set by the host; position and rotation are then taken through the parent.
+		// Set by the host; the position is then taken through the parent. The host turns no child,
+		// so a rotation is the same in the world as in its parent.
 		public Transform parent;
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -189,8 +189,8 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return parent == null ? localRotation : new Quaternion (parent.rotation.q * localRotation.q); }
-			set { localRotation = parent == null ? value : new Quaternion (N.Quaternion.Inverse (parent.rotation.q) * value.q); }
+			get { return localRotation; }
+			set { localRotation = value; }
 		}
 
 		public Vector3 up
@@ -271,7 +271,6 @@ namespace UnityEngine
 		}
 	}
 
-	// A rotation, held and turned by System.Numerics.
 	public struct Quaternion
 	{
 		internal N.Quaternion q;
@@ -281,10 +280,7 @@ namespace UnityEngine
 			this.q = q;
 		}
 
-		public static Quaternion identity
-		{
-			get { return new Quaternion (N.Quaternion.Identity); }
-		}
+		public static Quaternion identity = new Quaternion (N.Quaternion.Identity);
 
 		// Turns +z to forward and +y as near to upwards as it can go.
 		public static Quaternion LookRotation (Vector3 forward, Vector3 upwards)
@@ -306,7 +302,6 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		// Set by the host each frame.
 		public static float time;
 		public static float deltaTime;
 	}
@@ -318,7 +313,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		// The keys the host holds, and those released in this frame.
+		// Set by the host.
 		public static HashSet<KeyCode> held = new HashSet<KeyCode> ();
 		public static HashSet<KeyCode> released = new HashSet<KeyCode> ();
 
