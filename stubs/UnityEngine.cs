@@ -175,7 +175,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		// Set by the host; the position is then taken through the parent. The host turns no child,
-		// so a rotation is the same in the world as in its parent.
+		// so the rotation is the local rotation.
 		public Transform parent;
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
