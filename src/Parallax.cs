@@ -5,6 +5,7 @@ using System;
 public class Parallax : MonoBehaviour
 {
 	private float X;
+	private float startX;
 	
 	public int offset;
 	public bool followCamera;
@@ -14,6 +15,8 @@ public class Parallax : MonoBehaviour
 	{
 		// Used to store current position of Camera
 		X = Camera.main.transform.position.x;
+		// and of this layer, which moves from there
+		startX = transform.position.x;
 	}
 	
 	
@@ -23,15 +26,15 @@ public class Parallax : MonoBehaviour
 		Vector3 position = transform.position;
 		if (followCamera)
 		{
-			// Position is set absolutely from camera travel since Start, divided by offset; offset
+			// Position is the layer's start plus camera travel since Start, divided by offset; offset
 			// 4 moves one unit per four camera units. Zero offset yields infinity or NaN.
-			position.x = (Camera.main.transform.position.x - X) / offset;             	
+			position.x = startX + (Camera.main.transform.position.x - X) / offset;             	
 		}	
 		
 		else 
 		{
 			// Opposite direction: the layer scrolls against the camera.
-			position.x = -(Camera.main.transform.position.x - X) / offset;
+			position.x = startX - (Camera.main.transform.position.x - X) / offset;
 		}
 		transform.position = position;
 	}
