@@ -47,6 +47,6 @@ public class SmoothFollow : MonoBehaviour
 			transform.LookAt (target, target.up);
 		
 		// Reset the local rotation of the camera
-		transform.localRotation = Quaternion.EulerAngles(0, 0, 0);
+		transform.localRotation = Quaternion.identity;
 	}
 }

@@ -292,12 +292,6 @@ namespace UnityEngine
 		{
 			return new Quaternion (N.Quaternion.Slerp (a.q, b.q, Math.Clamp (t, 0, 1)));
 		}
-
-		// Angles in radians, turned about z, then x, then y.
-		public static Quaternion EulerAngles (float x, float y, float z)
-		{
-			return new Quaternion (N.Quaternion.CreateFromYawPitchRoll (y, x, z));
-		}
 	}
 
 	public static class Time
