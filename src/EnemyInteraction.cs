@@ -29,11 +29,11 @@ public class EnemyInteraction : MonoBehaviour
 			Destroy (other.gameObject);
 			
 			// Spawns a new player and points the camera at it
-			GameObject Spawner = (GameObject)Instantiate (Player, spawnPoint.position, Quaternion.identity);
+			GameObject newPlayer = (GameObject)Instantiate (Player, spawnPoint.position, Quaternion.identity);
 			
 			// Assumes the main camera has a SmoothFollow component.
 			SmoothFollow camera = (SmoothFollow)Camera.main.GetComponent (typeof(SmoothFollow));
-			camera.target = Spawner.transform;
+			camera.target = newPlayer.transform;
 		}
 	}
 	

@@ -22,10 +22,10 @@ public class PlayerRespawn : MonoBehaviour
 		if (other.tag == "Player")
 		{
 			// Spawns a new player
-			GameObject Spawner = (GameObject)Instantiate (Player, spawnPoint.position, Quaternion.identity);
+			GameObject newPlayer = (GameObject)Instantiate (Player, spawnPoint.position, Quaternion.identity);
 		
 			SmoothFollow camera = (SmoothFollow)Camera.main.GetComponent(typeof(SmoothFollow));
-			camera.target = Spawner.transform;
+			camera.target = newPlayer.transform;
 		}
 	}
 
