@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public class Parallax : MonoBehaviour
 {
-	private float X;
+	private float cameraStartX;
 	private float startX;
 	
 	public int offset;
@@ -14,7 +14,7 @@ public class Parallax : MonoBehaviour
 	virtual public void Start ()
 	{
 		// Used to store current position of Camera
-		X = Camera.main.transform.position.x;
+		cameraStartX = Camera.main.transform.position.x;
 		// and of this layer, which moves from there
 		startX = transform.position.x;
 	}
@@ -28,13 +28,13 @@ public class Parallax : MonoBehaviour
 		{
 			// Position is the layer's start plus camera travel since Start, divided by offset; offset
 			// 4 moves one unit per four camera units. Zero offset yields infinity or NaN.
-			position.x = startX + (Camera.main.transform.position.x - X) / offset;             	
+			position.x = startX + (Camera.main.transform.position.x - cameraStartX) / offset;             	
 		}	
 		
 		else 
 		{
 			// Opposite direction: the layer scrolls against the camera.
-			position.x = startX - (Camera.main.transform.position.x - X) / offset;
+			position.x = startX - (Camera.main.transform.position.x - cameraStartX) / offset;
 		}
 		transform.position = position;
 	}
