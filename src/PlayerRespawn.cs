@@ -4,9 +4,6 @@ using System;
 [Serializable]
 public class PlayerRespawn : MonoBehaviour
 {
-	/// <summary>
-	/// Destroy takes effect at the end of the frame, so other's tag can still be read below.
-	/// </summary>
 	public GameObject Player;
 	public Transform spawnPoint;
 
@@ -14,7 +11,8 @@ public class PlayerRespawn : MonoBehaviour
 	// Removes anything that enters and respawns the player at the spawn point
 	virtual public void OnTriggerEnter (Collider other)
 	{
-		// Destroys the object that entered
+		// Destroys the object that entered; Destroy takes effect at the end of the frame, so
+		// other's tag can still be read below.
 		Destroy(other.gameObject);
 		
 		// Anything entering is removed, but only the player is respawned and gets the camera
